@@ -1,0 +1,24 @@
+using System;
+
+/// <summary>
+/// Amounts are (value, index) pairs meaning value x 1000^index, with value below 1000.
+/// </summary>
+public static class MathfExpand
+{
+    /// <summary>
+    /// The index of the last ADD's sum.
+    /// </summary>
+    public static int ADDIndex;
+
+    public static float ADD(float value, int index, float addValue, int addIndex)
+    {
+        double sum = value * Math.Pow(1000, index) + addValue * Math.Pow(1000, addIndex);
+        ADDIndex = 0;
+        while (sum >= 1000)
+        {
+            sum /= 1000;
+            ADDIndex++;
+        }
+        return (float)sum;
+    }
+}

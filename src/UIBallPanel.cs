@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Serves the ball panel and the big ball panel: each item's buy button is interactable when the
+/// gold covers its price.
+/// </summary>
+public class UIBallPanel : MonoBehaviour
+{
+    public Button[] m_BuyButtons;
+    public float[] m_Prices;
+    public int[] m_PriceIndexes;
+
+    private void Start()
+    {
+        NewUpdateBallItemInfo();
+    }
+
+    public void NewUpdateBallItemInfo()
+    {
+        double gold = UserData.instance.gold * Math.Pow(1000, UserData.instance.goldIndex);
+        for (int i = 0; i < m_BuyButtons.Length; i++)
+        {
+            m_BuyButtons[i].interactable = gold >= m_Prices[i] * Math.Pow(1000, m_PriceIndexes[i]);
+        }
+    }
+
+    public void NewUpdateBigBallItemInfo()
+    {
+        NewUpdateBallItemInfo();
+    }
+}

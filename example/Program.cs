@@ -12,15 +12,12 @@ public static class Program
     public static void Main(string[] args)
     {
         BuildScene(args.Length > 0 ? Enum.Parse<GameLanguage>(args[0]) : GameLanguage.En);
-        string line;
-        while ((line = Console.ReadLine()) != null)
+        for (string line; (line = Console.ReadLine()) != null;)
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length < 1) continue;
+            string[] words = (line.Trim() + " ").Split(' ');
             if (words[0] == "click") Click(words[1]);
             else if (words[0] == "wait") Wait(float.Parse(words[1]));
             else if (words[0] == "show") Show();
-            else Console.WriteLine("commands: click NAME, wait SECONDS, show");
         }
     }
 
@@ -89,9 +86,7 @@ public static class Program
         Console.WriteLine("flying diamonds: " + Engine.m_Objects.Count(o => o.name == "Diamond"));
     }
 
-    /// <summary>
-    /// An object with the script, its inspector fields set to child objects named after the fields.
-    /// </summary>
+    // An object with the script, its inspector fields set to child objects named after the fields.
     private static T Script<T>(Transform parent, string name = null) where T : MonoBehaviour
     {
         T script = Child<T>(parent, name ?? typeof(T).Name);

@@ -39,9 +39,7 @@ namespace GameBasic
         }
     }
 
-    /// <summary>
-    /// Runs the action every interval seconds, times times in all.
-    /// </summary>
+    // Runs the action every interval seconds, times times in all.
     public class TimedAction
     {
         private UnityAction m_Action;

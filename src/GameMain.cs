@@ -69,9 +69,7 @@ public class GameMain : MonoBehaviour
         return m_LanguageTexts[key][(int)_CurrentGameLanguage];
     }
 
-    /// <summary>
-    /// The amount with its unit, for example (1.5, 1) is "1.5K".
-    /// </summary>
+    // The amount with its unit, for example (1.5, 1) is "1.5K".
     public string GetCompanyStr(float value, int index)
     {
         return value.ToString(index == 0 ? "0" : "0.##") + m_Units[index];

@@ -1,13 +1,9 @@
 using System;
 
-/// <summary>
-/// Amounts are (value, index) pairs meaning value x 1000^index, with value below 1000.
-/// </summary>
+// Amounts are (value, index) pairs meaning value x 1000^index, with value below 1000.
 public static class MathfExpand
 {
-    /// <summary>
-    /// The index of the last ADD's sum.
-    /// </summary>
+    // The index of the last ADD's sum.
     public static int ADDIndex;
 
     public static float ADD(float value, int index, float addValue, int addIndex)

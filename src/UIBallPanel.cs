@@ -2,10 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Serves the ball panel and the big ball panel: each item's buy button is interactable when the
-/// gold covers its price.
-/// </summary>
+// Serves the ball panel and the big ball panel: each item's buy button is interactable when the
+// gold covers its price.
 public class UIBallPanel : MonoBehaviour
 {
     public Button[] m_BuyButtons;

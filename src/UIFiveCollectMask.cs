@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-/// <summary>
-/// The x5 panel: collect the offered amount, or go for five times it.
-/// </summary>
+// The x5 panel: collect the offered amount, or go for five times it.
 public class UIFiveCollectMask : MonoBehaviour
 {
     public Text m_FiveGoldText;

@@ -46,9 +46,6 @@ public class UIMain : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The Latin font for English, the Chinese one for Cn and Hk.
-    /// </summary>
     public Font ChangeFont()
     {
         return GameMain.instance._CurrentGameLanguage == GameLanguage.En ? m_EnFont : m_CnFont;
@@ -64,9 +61,6 @@ public class UIMain : MonoBehaviour
         return m_BigBallPanel;
     }
 
-    /// <summary>
-    /// Counts the diamonds text from one amount to the other.
-    /// </summary>
     public void LerpUpGameGold(int from, int to, float seconds)
     {
         m_GameGoldFrom = from;
@@ -75,9 +69,6 @@ public class UIMain : MonoBehaviour
         m_GameGoldTime.Start();
     }
 
-    /// <summary>
-    /// Counts the gold text from gold to gold + add.
-    /// </summary>
     public void LerpChangeGold(float gold, int goldIndex, float add, int addIndex, float seconds)
     {
         m_Gold = gold;

@@ -7,9 +7,6 @@ public class UnityADSClass : MonoBehaviour
     public static UnityADSClass m_Instance;
     public bool m_ADSPlaying;
 
-    /// <summary>
-    /// A rewarded video is ready now.
-    /// </summary>
     public bool m_HasVideoADS
     {
         get { return Ads.IsReady("video"); }
@@ -25,9 +22,7 @@ public class UnityADSClass : MonoBehaviour
         if (!Show("interstitial", shown, null)) noAd();
     }
 
-    /// <summary>
-    /// Returns the type shown: 2 a video, 1 an interstitial, 0 none (and noAd runs).
-    /// </summary>
+    // Returns the type shown: 2 a video, 1 an interstitial, 0 none (and noAd runs).
     public int ShowVedioOrInteritals(UnityAction done, UnityAction failed, UnityAction noAd)
     {
         if (Show("video", done, failed)) return 2;

@@ -26,9 +26,6 @@ public class UserData
         return prestigeCount;
     }
 
-    /// <summary>
-    /// No saved file: a new player at level 1.
-    /// </summary>
     public static UserData Load()
     {
         return File.Exists(FilePath) ? JsonUtility.FromJson<UserData>(File.ReadAllText(FilePath)) : new UserData();

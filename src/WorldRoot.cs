@@ -14,9 +14,7 @@ public class WorldRoot : MonoBehaviour
         GameMain.worldRoot = this;
     }
 
-    /// <summary>
-    /// That many diamonds fly from one point to the other in a second and vanish on arrival.
-    /// </summary>
+    // That many diamonds fly from one point to the other in a second and vanish on arrival.
     public void StartDiamondsEffect(int count, Vector3 from, Vector3 to)
     {
         m_From = from;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, which no registry serves: only the members this project calls,
-// plus Engine, the host loop that Unity itself runs (lifecycle calls, frames, taps, the scene).
+// plus Engine, the host loop that Unity itself runs (lifecycle calls, frames, the scene).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,9 +20,6 @@ namespace UnityEngine
             m_NextFrame.Clear();
         }
 
-        /// <summary>
-        /// Runs the action at the start of the next frame.
-        /// </summary>
         public static void NextFrame(Action action)
         {
             m_NextFrame.Add(action);
@@ -33,13 +30,9 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Action[] actions = m_NextFrame.ToArray();
             m_NextFrame.Clear();
-            foreach (Action action in actions)
+            Array.ForEach(actions, action => action());
+            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.gameObject.activeInHierarchy))
             {
-                action();
-            }
-            foreach (MonoBehaviour behaviour in Behaviours())
-            {
-                if (!behaviour.gameObject.activeInHierarchy) continue;
                 if (!behaviour.m_Started)
                 {
                     behaviour.m_Started = true;
@@ -49,15 +42,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Awake once and OnEnable when a behaviour's object is first shown, OnEnable/OnDisable
-        /// when it is shown or hidden again.
-        /// </summary>
+        // Awake once and OnEnable when a behaviour's object is first shown, then OnEnable or
+        // OnDisable each time it is shown or hidden.
         internal static void Refresh()
         {
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.m_Enabled != b.gameObject.activeInHierarchy))
             {
-                if (behaviour.m_Enabled == behaviour.gameObject.activeInHierarchy) continue;
                 behaviour.m_Enabled = !behaviour.m_Enabled;
                 if (behaviour.m_Enabled && !behaviour.m_Awoken)
                 {
@@ -89,7 +79,10 @@ namespace UnityEngine
             Engine.m_Objects.Add(this);
         }
 
-        public bool activeSelf { get { return m_Active; } }
+        public bool activeSelf
+        {
+            get { return m_Active; }
+        }
 
         public bool activeInHierarchy
         {
@@ -111,19 +104,12 @@ namespace UnityEngine
             return component;
         }
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
-
         public T GetComponent<T>()
         {
             return m_Components.OfType<T>().FirstOrDefault();
         }
 
-        /// <summary>
-        /// Finds shown and hidden objects alike.
-        /// </summary>
+        // Finds hidden objects too.
         public static GameObject Find(string name)
         {
             return Engine.m_Objects.Find(o => o.name == name);
@@ -134,11 +120,11 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform { get { return gameObject.transform; } }
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
 
-        /// <summary>
-        /// Calls the method, private ones too, on every component of this object.
-        /// </summary>
         public void SendMessage(string methodName, object value)
         {
             foreach (Component component in gameObject.m_Components.ToArray())
@@ -204,9 +190,8 @@ namespace UnityEngine
 
     public struct Vector2
     {
-        public float x;
-        public float y;
-        public static Vector2 zero = new Vector2();
+        public float x, y;
+        public static Vector2 zero;
 
         public static implicit operator Vector3(Vector2 v)
         {
@@ -216,9 +201,7 @@ namespace UnityEngine
 
     public struct Vector3
     {
-        public float x;
-        public float y;
-        public float z;
+        public float x, y, z;
 
         public Vector3(float x, float y, float z)
         {
@@ -235,10 +218,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+        public float x, y, z, w;
 
         public Quaternion(float x, float y, float z, float w)
         {
@@ -264,9 +244,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>
-        /// The working directory, or a folder that a test sets.
-        /// </summary>
+        // The working directory, or a folder that a test sets.
         public static string persistentDataPath = Environment.CurrentDirectory;
     }
 
@@ -321,10 +299,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (UnityAction call in m_Calls.ToArray())
-            {
-                call();
-            }
+            m_Calls.ToList().ForEach(call => call());
         }
     }
 }
@@ -346,9 +321,7 @@ namespace UnityEngine.UI
         public UnityEvent onClick = new UnityEvent();
         public bool interactable = true;
 
-        /// <summary>
-        /// A player's tap: it reaches the button only when it is shown and interactable.
-        /// </summary>
+        // A player's tap, which reaches the button only when it is shown and interactable.
         public bool Tap()
         {
             if (!gameObject.activeInHierarchy || !interactable) return false;

@@ -8,7 +8,7 @@ public static class MathfExpand
 
     public static float ADD(float value, int index, float addValue, int addIndex)
     {
-        double sum = value * Math.Pow(1000, index) + addValue * Math.Pow(1000, addIndex);
+        double sum = Amount(value, index) + Amount(addValue, addIndex);
         ADDIndex = 0;
         while (sum >= 1000)
         {
@@ -16,5 +16,10 @@ public static class MathfExpand
             ADDIndex++;
         }
         return (float)sum;
+    }
+
+    public static double Amount(float value, int index)
+    {
+        return value * Math.Pow(1000, index);
     }
 }

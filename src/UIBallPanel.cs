@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,10 +16,10 @@ public class UIBallPanel : MonoBehaviour
 
     public void NewUpdateBallItemInfo()
     {
-        double gold = UserData.instance.gold * Math.Pow(1000, UserData.instance.goldIndex);
+        double gold = MathfExpand.Amount(UserData.instance.gold, UserData.instance.goldIndex);
         for (int i = 0; i < m_BuyButtons.Length; i++)
         {
-            m_BuyButtons[i].interactable = gold >= m_Prices[i] * Math.Pow(1000, m_PriceIndexes[i]);
+            m_BuyButtons[i].interactable = gold >= MathfExpand.Amount(m_Prices[i], m_PriceIndexes[i]);
         }
     }
 

@@ -22,6 +22,7 @@ public class UICollectMaskPanel : MonoBehaviour
     private bool m_CloseDelay = false;
     private string[] m_ShopTipsTextCn = new string[] { "4小时", "24小时", "7天", "14天" };
     private string[] m_ShopTipsTextEn = new string[] { "4Hour", "24Hour", "7Day", "14Day" };
+    private string[] m_ShopTipsTextHk = new string[] { "4小時", "24小時", "7天", "14天" };
     private TimeCounter time = new TimeCounter();
     private TimedAction m_TimedAct;
 
@@ -53,7 +54,7 @@ public class UICollectMaskPanel : MonoBehaviour
             case GameLanguage.En:
                 return "After " + m_ShopTipsTextEn[index] + " \nyou have earned:";
             case GameLanguage.Hk:
-                return "經過 " + m_ShopTipsTextEn[index] + " \n您獲得了:";
+                return "經過 " + m_ShopTipsTextHk[index] + " \n您獲得了:";
         }
         return "Null";
 

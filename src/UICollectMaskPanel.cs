@@ -130,12 +130,12 @@ public class UICollectMaskPanel : MonoBehaviour
     /// Stores the start value, end value and added amount for CollectGameGold; only the added
     /// amount is shown.
     /// </summary>
-    public void SaveGameGoldLerpData(int a, int b, int c)
+    public void SaveGameGoldLerpData(int from, int to, int add)
     {
-        m_SaveGameGold = a;
-        m_LerpGameGold = b;
-        m_AddGameGold = c;
-        m_D_DiamondsText.text = c.ToString("0");
+        m_SaveGameGold = from;
+        m_LerpGameGold = to;
+        m_AddGameGold = add;
+        m_D_DiamondsText.text = add.ToString("0");
     }
 
     public void OpenPanel(int index = 1)
